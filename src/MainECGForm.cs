@@ -59,7 +59,7 @@ namespace MECG
         private Icon DORVORIX;
         private bool ReversedTerminals = false;
 
-        private string[] CTSFileList = new string[119];
+        public string[] CTSFileList = new string[119];
         private string[] CTSNoiseList = new string[14];
         private TempusInterface TI;
         public int CTSFileNumber = -1;
@@ -186,11 +186,13 @@ namespace MECG
             int I = 0;
             while (!sr.EndOfStream) CTSFileList[I++] = sr.ReadLine();
             sr.Close();
+            Array.Resize(ref CTSFileList, I);
 
             sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("Multichannel_ECG.CTSN10FileList.txt"));
             I = 0;
             while (!sr.EndOfStream) CTSNoiseList[I++] = sr.ReadLine();
             sr.Close();
+            Array.Resize(ref CTSNoiseList, I);
         }
 
         private void SetUpTimers()
@@ -572,7 +574,7 @@ namespace MECG
             Load_Click(this,null);
         }
 
-        private void CYCNextButton_Click(object sender, EventArgs e)
+        public void CYCNextButton_Click(object sender, EventArgs e)
         {
             StopECG_Click(this, null);
             CTSFileNumber = Math.Min(CTSFileList.Length - 1, CTSFileNumber + 1);
@@ -753,7 +755,7 @@ namespace MECG
             {
                 try
                 {
-                    USB.BaseStream.BeginWrite(B, 0, B.Length, null, null);
+                    USB.BaseStream.BeginWrite(B, 0, B.Length, USB.BaseStream.EndWrite, null);
                 }
                 catch { }
             }

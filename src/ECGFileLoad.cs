@@ -307,6 +307,7 @@ namespace MECG
                 }
             }
             double HV;
+            if (FullMax[8] == -100000) // lead III read from the file is kept for filling lead II or I below
             for (k = 0; k < WFS; k++)
             {
                 HV = MF.ECGArray[1, k] - MF.ECGArray[0, k];

@@ -76,23 +76,25 @@ class Unit : IDisposable
     // Answers the next modal window (dialog, file dialog or message box) that the program opens.
     public static void Answer(Action<Form> answer)
     {
+        List<Form> before = Application.OpenForms.Cast<Form>().ToList();
         System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
         t.Tick += (s, e) =>
         {
-            Form f = Form.ActiveForm ?? Application.OpenForms.Cast<Form>().LastOrDefault();
-            if (f == null || !f.Modal) return;
+            Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Modal && !before.Contains(o));
+            if (f == null) return;
             t.Stop();
-            answer(f);
+            f.BeginInvoke(answer, f);
         };
         t.Start();
     }
 
-    // Types a path into a file dialog and presses Open.
-    public static void OpenFile(string path)
+    // Types a path into a file dialog and presses Open; then answers the next window with next.
+    public static void OpenFile(string path, Action<Form> next = null)
     {
         Answer(f =>
         {
-            All(f).OfType<ComboBox>().First(c => c.Visible).Text = path;
+            if (next != null) Answer(next);
+            All(f).OfType<ComboBox>().First(c => c.Text.StartsWith("*")).Text = path;
             All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
         });
     }

@@ -152,7 +152,7 @@ public class FileLoadTests
         using (Unit unit = new Unit())
         {
             string server = Path.Combine(unit.Dir, "server");
-            Record(Path.Combine(server, "files/mitdb/1.0.0"), "101", 212, 360, 2000000, (s, i) => 0, "MLII", "V1");
+            Record(Path.Combine(server, "files/mitdb/1.0.0"), "101", 212, 360, 500000, (s, i) => 0, "MLII", "V1");
             Process proxy = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}/stubs/physionet/physionet.py\" \"{1}\" --port 8766", Unit.Root, server)) { UseShellExecute = false });
             try
             {
@@ -162,11 +162,12 @@ public class FileLoadTests
                 Unit.Get<ListBox>(dialog, "PNetDatabases").SelectedIndex = 0;
                 Unit.Get<ListBox>(dialog, "PNetWave").SelectedItem = "101";
                 Unit.Pump(500);
+                Button cancel = Unit.Get<Button>(dialog, "CancelWebDownload");
+                Unit.Get<System.Net.WebClient>(dialog, "client").DownloadProgressChanged += (o, e) => { if (cancel.Enabled) cancel.PerformClick(); };
+                bool told = false;
+                Unit.Answer(f => { told = true; f.Close(); });
                 Unit.Click(dialog, "PNetDownLoad");
-                Unit.Wait(() => Unit.Get<Button>(dialog, "CancelWebDownload").Enabled);
-                Unit.Answer(f => f.Close());
-                Unit.Click(dialog, "CancelWebDownload");
-                Unit.Pump(1000);
+                Unit.Wait(() => told);
                 Assert.Contains("Deleting header file", Log(dialog));
                 Assert.False(File.Exists("c:\\Physionet\\101.hea"));
                 Assert.False(File.Exists("c:\\Physionet\\101.dat"));

@@ -153,10 +153,10 @@ public class FileLoadTests
         {
             string server = Path.Combine(unit.Dir, "server");
             Record(Path.Combine(server, "files/mitdb/1.0.0"), "101", 212, 360, 500000, (s, i) => 0, "MLII", "V1");
-            Process proxy = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}/stubs/physionet/physionet.py\" \"{1}\" --port 8766", Unit.Root, server)) { UseShellExecute = false });
+            Process proxy = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}/stubs/physionet/physionet.py\" \"{1}\" --port 8765", Unit.Root, server)) { UseShellExecute = false });
             try
             {
-                Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8766");
+                Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8765");
                 MainECGForm mf = Unit.Start();
                 ECGFileLoad dialog = Dialog(mf);
                 Unit.Get<ListBox>(dialog, "PNetDatabases").SelectedIndex = 0;

@@ -392,6 +392,7 @@ namespace MECG
             AddLine("Import Complete");
             MF.ECGDataReady = true;
             MF.NoiseOn = false;
+            MF.AHA = false;
             MF.NoiseLabel.Text = "Noise: None";
             if(WebBioImport.Visible) SaveDataForSpyder();
 
@@ -754,6 +755,7 @@ namespace MECG
                 }
             }
             MF.ECGDataReady = true;
+            MF.AHA = false;
             MF.ECGFileName.Text = MLoad.FileName;
             Close();
 

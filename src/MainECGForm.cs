@@ -553,6 +553,7 @@ namespace MECG
             if (Pulse100ms.Checked) ECGFileName.Text = "Pulse100ms";
             if (CalMode.Checked) ECGFileName.Text = "CalMode (0.1Hz square)";
             this.ECGSN = ECGSN;
+            AHA = false;
             ECGDataReady = true;
             UpdateGraph();
         }
@@ -615,6 +616,7 @@ namespace MECG
             UpdateRange(MinSignal + NoiseMax);
 
             ECGFileName.Text = "CTS File: " + path;
+            AHA = false;
             ECGDataReady = true;
             ECGSN = NumberOfLines * 10;
             UpdateGraph();

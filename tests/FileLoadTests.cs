@@ -217,6 +217,7 @@ public class FileLoadTests
             string path = Path.Combine(unit.Dir, "MO1_001.DCD");
             File.WriteAllBytes(path, dcd);
             MainECGForm mf = Unit.Start();
+            mf.AHA = true;
             Unit.Answer(f => { Unit.OpenFile(path); Unit.Click(f, "CSELoad"); });
             Unit.Click(mf, "GetECG");
             Assert.Empty(Application.OpenForms.OfType<ECGFileLoad>());

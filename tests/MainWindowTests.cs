@@ -13,6 +13,7 @@ public class MainWindowTests
     static MainECGForm LoadFunction(string waveform)
     {
         MainECGForm mf = Unit.Start();
+        mf.AHA = true; // as after an AHA record: a new waveform is played on all leads
         Unit.Get<NumericUpDown>(mf, "Amplitude").Value = 2;
         Unit.Get<RadioButton>(mf, waveform).Checked = true;
         Unit.Click(mf, "LoadOtherFunction");
@@ -56,6 +57,7 @@ public class MainWindowTests
         using (new Unit())
         {
             MainECGForm mf = Unit.Start();
+            mf.AHA = true;
             Unit.Click(mf, "CYCNextButton");
             Unit.Get<ComboBox>(mf, "DisplayedWaves").SelectedIndex = 1;
             Assert.Equal(3, mf.ECGGraphs.Count(g => g.Visible));

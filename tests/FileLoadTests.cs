@@ -111,28 +111,36 @@ public class FileLoadTests
         }
     }
 
+    // Serves a mitdb record through the PhysioNet stand-in and chooses it in the dialog.
+    static Process ChooseServedRecord(Unit unit, string name, int samples, out MainECGForm mf, out ECGFileLoad dialog)
+    {
+        Record(Path.Combine(unit.Dir, "server/files/mitdb/1.0.0"), name, 212, 360, samples, (s, i) => i % 100, "MLII", "V5");
+        Process proxy = Process.Start(new ProcessStartInfo("python3", "\"" + Unit.Root + "/stubs/physionet/physionet.py\" server --port 8765")
+        { WorkingDirectory = unit.Dir, UseShellExecute = false });
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8765"); // Mono keeps the first proxy that it reads
+        mf = Unit.Start();
+        dialog = Dialog(mf);
+        Unit.Get<ListBox>(dialog, "PNetDatabases").SelectedIndex = 0;
+        Unit.Get<ListBox>(dialog, "PNetWave").SelectedItem = name;
+        Unit.Pump(500);
+        return proxy;
+    }
+
     [Fact]
     public void DownloadsARecordFromPhysionetThenReadsItFromDisk()
     {
         using (Unit unit = new Unit())
         {
-            string server = Path.Combine(unit.Dir, "server");
-            Record(Path.Combine(server, "files/mitdb/1.0.0"), "100", 212, 360, 3600, (s, i) => i % 100, "MLII", "V5");
-            Process proxy = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}/stubs/physionet/physionet.py\" \"{1}\" --port 8765", Unit.Root, server)) { UseShellExecute = false });
+            MainECGForm mf;
+            ECGFileLoad dialog;
+            Process proxy = ChooseServedRecord(unit, "100", 3600, out mf, out dialog);
             try
             {
-                Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8765");
-                MainECGForm mf = Unit.Start();
-                ECGFileLoad dialog = Dialog(mf);
-                Unit.Get<ListBox>(dialog, "PNetDatabases").SelectedIndex = 0;
-                ListBox records = Unit.Get<ListBox>(dialog, "PNetWave");
-                Assert.Equal(48, records.Items.Count);
-                records.SelectedItem = "100";
-                Unit.Pump(500);
+                Assert.Equal(48, Unit.Get<ListBox>(dialog, "PNetWave").Items.Count);
                 Unit.Click(dialog, "PNetDownLoad");
                 Unit.Wait(() => Unit.Get<Button>(dialog, "AcceptLeads").Visible);
                 Assert.Contains("Downloading data file from the internet: 100%", Log(dialog));
-                Assert.Equal(File.ReadAllBytes(Path.Combine(server, "files/mitdb/1.0.0/100.dat")), File.ReadAllBytes("c:\\Physionet\\100.dat"));
+                Assert.Equal(File.ReadAllBytes("server/files/mitdb/1.0.0/100.dat"), File.ReadAllBytes("c:\\Physionet\\100.dat"));
                 Unit.Click(dialog, "AcceptLeads");
                 Assert.Equal(3600, mf.ECGSN);
                 Assert.Equal("V5", Mapping(dialog)[1, 1].Value);
@@ -151,17 +159,11 @@ public class FileLoadTests
     {
         using (Unit unit = new Unit())
         {
-            string server = Path.Combine(unit.Dir, "server");
-            Record(Path.Combine(server, "files/mitdb/1.0.0"), "101", 212, 360, 500000, (s, i) => 0, "MLII", "V1");
-            Process proxy = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}/stubs/physionet/physionet.py\" \"{1}\" --port 8765", Unit.Root, server)) { UseShellExecute = false });
+            MainECGForm mf;
+            ECGFileLoad dialog;
+            Process proxy = ChooseServedRecord(unit, "101", 500000, out mf, out dialog);
             try
             {
-                Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8765");
-                MainECGForm mf = Unit.Start();
-                ECGFileLoad dialog = Dialog(mf);
-                Unit.Get<ListBox>(dialog, "PNetDatabases").SelectedIndex = 0;
-                Unit.Get<ListBox>(dialog, "PNetWave").SelectedItem = "101";
-                Unit.Pump(500);
                 Button cancel = Unit.Get<Button>(dialog, "CancelWebDownload");
                 Unit.Get<System.Net.WebClient>(dialog, "client").DownloadProgressChanged += (o, e) => { if (cancel.Enabled) cancel.PerformClick(); };
                 bool told = false;

@@ -113,11 +113,6 @@ class Unit : IDisposable
         return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
     }
 
-    public static void Set(object o, string name, object value)
-    {
-        o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
-    }
-
     public static object Call(object o, string name, params object[] args)
     {
         return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(o, args);

@@ -757,7 +757,7 @@ namespace MECG
             {
                 try
                 {
-                    USB.BaseStream.BeginWrite(B, 0, B.Length, USB.BaseStream.EndWrite, null);
+                    USB.Write(B, 0, B.Length);
                 }
                 catch { }
             }

@@ -150,7 +150,7 @@ public class FileLoadTests
                 Assert.Contains("Header file already found on local PC\r\nData file already found on local PC", Log(dialog));
                 Assert.True(Unit.Get<Button>(dialog, "AcceptLeads").Visible);
             }
-            finally { try { proxy.Kill(); } catch { } }
+            finally { try { proxy.Kill(); } catch (InvalidOperationException) { } }
         }
     }
 
@@ -174,7 +174,7 @@ public class FileLoadTests
                 Assert.False(File.Exists("c:\\Physionet\\101.hea"));
                 Assert.False(File.Exists("c:\\Physionet\\101.dat"));
             }
-            finally { proxy.Kill(); }
+            finally { try { proxy.Kill(); } catch (InvalidOperationException) { } }
         }
     }
 

@@ -90,13 +90,13 @@ namespace ZedGraph
             StringFormat right = new StringFormat { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Center };
 
             g.DrawString(p.Title.Text, font, Brushes.Black, Width / 2f, 2, center);
-            DrawGrid(g, p.XAxis.MinorGrid, xs, xs.MinorStep, v => { g.DrawLine(Pen(p.XAxis.MinorGrid), X(v), plot.Top, X(v), plot.Bottom); });
-            DrawGrid(g, p.YAxis.MinorGrid, ys, ys.MinorStep, v => { g.DrawLine(Pen(p.YAxis.MinorGrid), plot.Left, Y(v), plot.Right, Y(v)); });
-            DrawGrid(g, p.XAxis.MajorGrid, xs, xs.MajorStep, v => { g.DrawLine(Pen(p.XAxis.MajorGrid), X(v), plot.Top, X(v), plot.Bottom); });
-            DrawGrid(g, p.YAxis.MajorGrid, ys, ys.MajorStep, v => { g.DrawLine(Pen(p.YAxis.MajorGrid), plot.Left, Y(v), plot.Right, Y(v)); });
+            DrawGrid(p.XAxis.MinorGrid, xs, xs.MinorStep, (pen, v) => g.DrawLine(pen, X(v), plot.Top, X(v), plot.Bottom));
+            DrawGrid(p.YAxis.MinorGrid, ys, ys.MinorStep, (pen, v) => g.DrawLine(pen, plot.Left, Y(v), plot.Right, Y(v)));
+            DrawGrid(p.XAxis.MajorGrid, xs, xs.MajorStep, (pen, v) => g.DrawLine(pen, X(v), plot.Top, X(v), plot.Bottom));
+            DrawGrid(p.YAxis.MajorGrid, ys, ys.MajorStep, (pen, v) => g.DrawLine(pen, plot.Left, Y(v), plot.Right, Y(v)));
             g.DrawRectangle(Pens.Black, plot);
-            DrawGrid(g, null, xs, xs.MajorStep, v => g.DrawString(v.ToString(xs.Format), font, Brushes.Black, X(v), plot.Bottom + 2, center));
-            DrawGrid(g, null, ys, ys.MajorStep, v => g.DrawString(v.ToString(ys.Format), font, Brushes.Black, plot.Left - 2, Y(v), right));
+            DrawGrid(null, xs, xs.MajorStep, (pen, v) => g.DrawString(v.ToString(xs.Format), font, Brushes.Black, X(v), plot.Bottom + 2, center));
+            DrawGrid(null, ys, ys.MajorStep, (pen, v) => g.DrawString(v.ToString(ys.Format), font, Brushes.Black, plot.Left - 2, Y(v), right));
             g.DrawString(p.XAxis.Title.Text, font, Brushes.Black, plot.Left + plot.Width / 2f, plot.Bottom + h + 2, center);
             g.TranslateTransform(2, plot.Top + plot.Height / 2f);
             g.RotateTransform(-90);
@@ -116,17 +116,15 @@ namespace ZedGraph
             g.ResetClip();
         }
 
-        private static void DrawGrid(Graphics g, Grid grid, Scale s, double step, Action<double> line)
+        // Calls line for each step of the scale, with a pen of the grid's colour and dashes.
+        private static void DrawGrid(Grid grid, Scale s, double step, Action<Pen, double> line)
         {
             if ((grid != null && !grid.IsVisible) || step <= 0 || s.Max <= s.Min) return;
-            for (double v = Math.Ceiling(s.Min / step) * step; v <= s.Max + step / 1000; v += step) line(v);
-        }
-
-        private static Pen Pen(Grid grid)
-        {
-            Pen pen = new Pen(grid.Color);
-            if (grid.DashOff > 0 && grid.DashOn > 0) pen.DashPattern = new float[] { grid.DashOn, grid.DashOff };
-            return pen;
+            using (Pen pen = new Pen(grid == null ? Color.Black : grid.Color))
+            {
+                if (grid != null && grid.DashOff > 0 && grid.DashOn > 0) pen.DashPattern = new float[] { grid.DashOn, grid.DashOff };
+                for (double v = Math.Ceiling(s.Min / step) * step; v <= s.Max + step / 1000; v += step) line(pen, v);
+            }
         }
     }
 }

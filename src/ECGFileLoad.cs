@@ -98,12 +98,12 @@ namespace MECG
             else { MessageBox.Show("No file selected"); return; }
             k = 0;
             k = ReadHeaderFileIntoArray(InFile, WData, k);
+            InFile.Close();
             if (k < 2)
             {
                 AddLine("Trouble reading the header file (*.hea). Please inspect file using Notepad or a similar program to ensure typical format.");
                 return;
             }
-            InFile.Close();
             ECGDatFile = MLoad.FileName.Substring(0, MLoad.FileName.Length - 4) + ".dat";
             if (File.Exists(ECGDatFile)) InFile = new StreamReader(ECGDatFile);
             else { MessageBox.Show("No *.dat file found for this header file"); return; }
@@ -184,7 +184,7 @@ namespace MECG
             for (k = 0; k < WFN; k++)
             {
                 TA[k] = FindECGLead(WData[k + 1, 8]);
-                if (TA[k] < 8)
+                if (TA[k] < 9)
                 {
                     AddLine("  " + WData[k + 1, 8] + " mapped to Lead " + LeadNames[TA[k]]);
                     LeadMapping.Rows.Add();
@@ -429,7 +429,7 @@ namespace MECG
                 String L = F.ReadLine();
                 if (ValidLine(L))
                 {
-                    int[] Spaces = new int[15];
+                    int[] Spaces = new int[L.Length + 2];
                     int LenR = FindSpaces(L, Spaces);
                     if (LenR > 19) return k = 0;
                     for (int q = 0; q < LenR; q++)
@@ -547,14 +547,20 @@ namespace MECG
             catch (Exception e1)
             {
                 AddLine(e1.Message);
-                CancelWebDownload.Enabled = true;
+                CancelWebDownload.Enabled = false;
             }
         }
 
         void client_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             AddLine();
-            if (PNetHeaDownLoad)
+            if (e.Cancelled || e.Error != null)
+            {
+                if (e.Error != null) AddLine(e.Error.Message);
+                PNetHeaDownLoad = false;
+                CancelWebDownload_Click(this, null);
+            }
+            else if (PNetHeaDownLoad)
             {
                 PNetHeaDownLoad = false;
                 PNetDownLoadDat();
@@ -592,6 +598,7 @@ namespace MECG
 
         void PNetWave_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (PNetWave.SelectedIndex == -1) return;
             Wave = PNetWave.SelectedItem.ToString();
             WaveLocal = Wave.Replace("/", "");
             PNetDownLoad.Enabled = true;
@@ -631,6 +638,8 @@ namespace MECG
             StreamReader InFile;
             if (File.Exists(MLoad.FileName)) InFile = new StreamReader(MLoad.FileName);
             else { MessageBox.Show("No file selected"); return; }
+            A2CL = 32767;
+            A2CS = 65536;
             MF.ECGSR = 250;
             MF.ECGArray = new double[2, 2700000];
             String ShortFile = MLoad.FileName.Substring(MLoad.FileName.Length - 8);
@@ -655,6 +664,7 @@ namespace MECG
                     MAList.Add(LineAA);
                 }
             }
+            InFile.Close();
             Delete4Char();
             LoadMessage.AppendText("100%");
             AddLine();
@@ -698,13 +708,14 @@ namespace MECG
 
         void WebBioImport_Click(object sender, EventArgs e)
         {
-            MF.ECGSR = 250;
-            MF.ECGSN = 15000;
-            MF.ECGArray = new double[2, 15000];
             OpenFileDialog MLoad = new OpenFileDialog();
             MLoad.Multiselect = false;
             MLoad.FileName = "*.dat2";
             MLoad.ShowDialog();
+            if (!File.Exists(MLoad.FileName)) return;
+            MF.ECGSR = 250;
+            MF.ECGSN = 15000;
+            MF.ECGArray = new double[2, 15000];
             byte[] DataIn = File.ReadAllBytes(MLoad.FileName);
             for (int j = 0; j < 15000; j++)
             {
@@ -717,12 +728,14 @@ namespace MECG
 
         void CSELoad_Click(object sender, EventArgs e)
         {
-            MF.ECGSR = 500;
             OpenFileDialog MLoad = new OpenFileDialog();
             MLoad.Multiselect = false;
             MLoad.FileName = "*.DCD";
             MLoad.ShowDialog();
             if (!File.Exists(MLoad.FileName)) return;
+            MF.ECGSR = 500;
+            A2CL = 32767;
+            A2CS = 65536;
             byte[] DataIn = File.ReadAllBytes(MLoad.FileName);
             int Length = Convert.ToInt32(Char.ConvertFromUtf32(DataIn[36]) + Char.ConvertFromUtf32(DataIn[37]) + Char.ConvertFromUtf32(DataIn[38]) + Char.ConvertFromUtf32(DataIn[39]));
             MF.ECGSN = Length;

@@ -147,7 +147,7 @@ namespace MECG
         private void GetDACCompensationData() //(latest DAC compensation values in one file)
         {
             int K = 0;
-            this.Text = "DORVORIX Multichannel ECG Simulator " + SoftwareVersion;
+            this.Text = "DORVORIX Multichannel ECG Simulator " + SoftwareVersion + (USB.IsOpen ? "" : "   *** Simulation Mode ***");
             string Dash="";
 
             if (SerialNo > 2000000) Dash = SerialNo.ToString().Substring(0, 4) + "-" + SerialNo.ToString().Substring(4, 3);
@@ -168,6 +168,7 @@ namespace MECG
                 {
                     StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("Multichannel_ECG.SN" + SerialNo.ToString() + ".dat"));
                     string RawInput = sr.ReadToEnd();
+                    sr.Close();
                     string[] Data = RawInput.Split(new string[] { ",", "\r\n" }, StringSplitOptions.None);
                     for (int I = 0; I < 4096; I++)
                         for (int J = 0; J < 8; J++) error[J, I] = Convert.ToInt32(Data[K++]);
@@ -215,7 +216,7 @@ namespace MECG
             string[] PortNames;
             string StringFromUSB;
             if (File.Exists(@"c:\DORVORIX\MECG_COMPORT.txt"))
-                PortNames = new string[] { File.ReadAllText(@"c:\DORVORIX\MECG_COMPORT.txt") };
+                PortNames = new string[] { File.ReadAllText(@"c:\DORVORIX\MECG_COMPORT.txt").Trim() };
             else
                 PortNames = SerialPort.GetPortNames();
 
@@ -276,6 +277,7 @@ namespace MECG
                 }
                 catch
                 {
+                    if (USB.IsOpen) USB.Close();
                 }
             }
 
@@ -636,7 +638,10 @@ namespace MECG
 
             FilePlayPos.Text = "Current Position: " + ts4.Hours + "h " + ts4.Minutes + "m " + ts4.Seconds + " s";
             if (OverRange)
+            {
                 MECGMessageBox.AppendText("Overrange at " + (OverRangeSC / ECGSR).ToString("0.00") + "s");
+                OverRange = false;
+            }
         }
 
         private void USBPollTimer_Tick(object sender, EventArgs e)
@@ -968,7 +973,7 @@ namespace MECG
                 {
                     SaveErrorData_Click(this, null);
                     USB.DataReceived -= new SerialDataReceivedEventHandler(ADC64_DataReceived); 
-                    USBPollTimer.Start();
+                    BeginInvoke(new MethodInvoker(USBPollTimer.Start));
                  }
             }
             catch {}
@@ -1026,6 +1031,7 @@ namespace MECG
 
         private void RawDACNumber_Changed(object sender, EventArgs e)
         {
+            bool Polling = USBPollTimer.Enabled;
             USBPollTimer.Stop();
             int I = (int)RawDACNumber.Value;
             SendStaticValue(I);
@@ -1052,6 +1058,7 @@ namespace MECG
                 MECGMessageBox.AppendText(",");
             }
             MECGMessageBox.AppendText("\r\n");
+            if (Polling) USBPollTimer.Start();
         }
 
         private void DebugButton_Click(object sender, EventArgs e)
@@ -1072,6 +1079,7 @@ namespace MECG
                 if (!s.Contains(".dat")) continue;
                 StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream(s));
                 string RawInput = sr.ReadToEnd();
+                sr.Close();
                 string[] Data =RawInput.Split(new string[]{",","\r\n"}, StringSplitOptions.None);
                 
                for (int I = 0; I < 4096; I++)

@@ -75,9 +75,8 @@ public class FileLoadTests
         {
             MainECGForm mf = Unit.Start();
             ECGFileLoad dialog = Dialog(mf);
-            OpenRecord(dialog, Record(unit.Dir, "r16", 16, 500, 1000, (s, i) => s == 0 ? (i % 100 < 50 ? 400 : 0) : (i % 20 < 10 ? -600 : 600), "i", "iii"));
-            Assert.Equal("None", Mapping(dialog)[1, 1].Value);
-            Mapping(dialog)[1, 1].Value = "III";
+            OpenRecord(dialog, Record(unit.Dir, "r16", 16, 500, 1000, (s, i) => s == 0 ? (i % 100 < 50 ? 400 : 0) : (i % 20 < 10 ? -600 : 600), "i", "iii from the left leg to the left arm"));
+            Assert.Equal(new[] { "iii", "III" }, new[] { Mapping(dialog)[0, 1].Value, Mapping(dialog)[1, 1].Value });
             Unit.Click(dialog, "AcceptLeads");
             Assert.Contains("Populating Lead II  = Lead III + Lead I", Log(dialog));
             for (int i = 0; i < 1000; i += 7)
@@ -149,6 +148,11 @@ public class FileLoadTests
                 Unit.Click(dialog, "PNetDownLoad");
                 Assert.Contains("Header file already found on local PC\r\nData file already found on local PC", Log(dialog));
                 Assert.True(Unit.Get<Button>(dialog, "AcceptLeads").Visible);
+
+                Unit.Get<ListBox>(dialog, "PNetWave").SelectedItem = "102";
+                Unit.Click(dialog, "PNetDownLoad");
+                Unit.Wait(() => Log(dialog).Contains("Deleting header file"));
+                Assert.False(File.Exists("c:\\Physionet\\102.hea"));
             }
             finally { try { proxy.Kill(); } catch (InvalidOperationException) { } }
         }
@@ -166,10 +170,15 @@ public class FileLoadTests
             {
                 Button cancel = Unit.Get<Button>(dialog, "CancelWebDownload");
                 Unit.Get<System.Net.WebClient>(dialog, "client").DownloadProgressChanged += (o, e) => { if (cancel.Enabled) cancel.PerformClick(); };
-                bool told = false;
-                Unit.Answer(f => { told = true; f.Close(); });
-                Unit.Click(dialog, "PNetDownLoad");
-                Unit.Wait(() => told);
+                bool told = false, cancelled = false;
+                Unit.Get<System.Net.WebClient>(dialog, "client").DownloadFileCompleted += (o, e) => cancelled = e.Cancelled;
+                using (Unit.Answer(f => { told = true; f.Close(); }))
+                {
+                    Unit.Click(dialog, "PNetDownLoad");
+                    Unit.Wait(() => cancelled);
+                }
+                Assert.False(told);
+                Assert.False(cancel.Enabled);
                 Assert.Contains("Deleting header file", Log(dialog));
                 Assert.False(File.Exists("c:\\Physionet\\101.hea"));
                 Assert.False(File.Exists("c:\\Physionet\\101.dat"));
@@ -194,6 +203,8 @@ public class FileLoadTests
             File.WriteAllBytes(path, ecg);
             MainECGForm mf = Unit.Start();
             ECGFileLoad dialog = Dialog(mf);
+            OpenRecord(dialog, Record(unit.Dir, "r212", 212, 360, 10, (s, i) => 0, "MLII", "V1"));
+            Unit.Click(dialog, "AcceptLeads");
             Unit.OpenFile(path);
             Unit.Click(dialog, "OpenAHAFile");
             Assert.Equal(new[] { 0.1, -0.05 }, new[] { mf.ECGArray[0, 123456], mf.ECGArray[1, 2699999] });
@@ -213,20 +224,26 @@ public class FileLoadTests
             for (int lead = 0; lead < 12; lead++)
                 for (int j = 0; j < 1000; j++)
                 {
-                    int n = 3000 + (lead / 3) * 6000 + j * 6 + (lead % 3) * 2, value = (lead + 1) * 100 + j % 10;
+                    int n = 3000 + (lead / 3) * 6000 + j * 6 + (lead % 3) * 2, value = (lead - 5) * 100 + j % 10;
                     dcd[n] = (byte)(value >> 8); dcd[n + 1] = (byte)value;
                 }
             string path = Path.Combine(unit.Dir, "MO1_001.DCD");
             File.WriteAllBytes(path, dcd);
             MainECGForm mf = Unit.Start();
-            mf.AHA = true;
-            Unit.Answer(f => { Unit.OpenFile(path); Unit.Click(f, "CSELoad"); });
+            Unit.Answer(f =>
+            {
+                OpenRecord((ECGFileLoad)f, Record(unit.Dir, "r212", 212, 360, 10, (s, i) => 0, "MLII", "V1"));
+                Unit.Click(f, "AcceptLeads");
+                mf.AHA = true;
+                Unit.OpenFile(path);
+                Unit.Click(f, "CSELoad");
+            });
             Unit.Click(mf, "GetECG");
             Assert.Empty(Application.OpenForms.OfType<ECGFileLoad>());
-            Assert.Equal(new[] { 0.105, 0.205, 0.705, 1.205 }, new[] { mf.ECGArray[0, 5], mf.ECGArray[1, 5], mf.ECGArray[2, 5], mf.ECGArray[7, 5] });
+            Assert.Equal(new[] { -0.495, -0.395, 0.105, 0.605 }, new[] { mf.ECGArray[0, 5], mf.ECGArray[1, 5], mf.ECGArray[2, 5], mf.ECGArray[7, 5] });
             ZedGraph.CurveItem V1 = mf.ECGGraphs[6].GraphPane.CurveList[0];
             Assert.Equal(1000, V1.Points.Count);
-            Assert.Equal(0.705, V1.Points[5].Y, 4);
+            Assert.Equal(0.105, V1.Points[5].Y, 4);
         }
     }
 }

@@ -73,8 +73,9 @@ class Unit : IDisposable
         while (sw.ElapsedMilliseconds < ms) { Application.DoEvents(); Thread.Sleep(5); }
     }
 
-    // Answers the next modal window (dialog, file dialog or message box) that the program opens.
-    public static void Answer(Action<Form> answer)
+    // Answers the next modal window (dialog, file dialog or message box) that the program opens;
+    // disposing the timer returned stops waiting for it.
+    public static System.Windows.Forms.Timer Answer(Action<Form> answer)
     {
         List<Form> before = Application.OpenForms.Cast<Form>().ToList();
         System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
@@ -86,6 +87,7 @@ class Unit : IDisposable
             f.BeginInvoke(answer, f);
         };
         t.Start();
+        return t;
     }
 
     // Types a path into a file dialog and presses Open; then answers the next window with next.

@@ -413,9 +413,9 @@ namespace MECG
             LoadMessage.Cut();
         }
 
-        void AddLine(String AAA)
+        void AddLine(String Line)
         {
-            LoadMessage.AppendText(AAA + "\r\n");
+            LoadMessage.AppendText(Line + "\r\n");
         }
         void AddLine()
         {

@@ -52,7 +52,7 @@ namespace MECG
         private Stopwatch SW1, SW2;
         private int SW2Offset = 0;
 
-        int KK = 0;
+        int StaticValue = 0;
 
         public bool AHA = false;
 
@@ -133,7 +133,7 @@ namespace MECG
             }
             if (e.KeyData.ToString() == "D, Shift, Control")
             {
-                DebubPanel.Visible = true;
+                DebugPanel.Visible = true;
                 MECGSerialNoInput.Text = SerialNo.ToString();
             }
         }
@@ -604,18 +604,18 @@ namespace MECG
             for (int I = 0; I < NumberOfLines; I++)
                 for (J = 0; J < 8; J++)
                 {
-                    double tmpArray = Convert.ToDouble(Data[I / X].Substring(J * 6, 6)) / 1000;
-                    if (path == "PCTH035.CYC" && J == 3) tmpArray = tmpArray + 0.5;
+                    double tmpValue = Convert.ToDouble(Data[I / X].Substring(J * 6, 6)) / 1000;
+                    if (path == "PCTH035.CYC" && J == 3) tmpValue = tmpValue + 0.5;
                     double c = I * T;
-                    for (int K = 0; K < 10; K++)  ECGArray[J, I + K * NumberOfLines] = tmpArray;
+                    for (int K = 0; K < 10; K++)  ECGArray[J, I + K * NumberOfLines] = tmpValue;
                 }
 
-            double MinSignal = 0;
+            double MaxSignal = 0;
             for (int I = 0; I < NumberOfLines; I++)
                 for (J = 0; J < 8; J++)
-                    if (Math.Abs(ECGArray[J, I]) > MinSignal) MinSignal = Math.Abs(ECGArray[J, I]);
+                    if (Math.Abs(ECGArray[J, I]) > MaxSignal) MaxSignal = Math.Abs(ECGArray[J, I]);
 
-            UpdateRange(MinSignal + NoiseMax);
+            UpdateRange(MaxSignal + NoiseMax);
 
             ECGFileName.Text = "CTS File: " + path;
             AHA = false;
@@ -789,16 +789,16 @@ namespace MECG
             {
                 ECGGraphs[I] = new ZedGraph.ZedGraphControl();
                 this.Controls.Add(this.ECGGraphs[I]);
-                var openglControl = ECGGraphs[I];
-                openglControl.ScrollGrace = 0;
-                openglControl.ScrollMaxX = 0;
-                openglControl.ScrollMaxY = 0;
-                openglControl.ScrollMaxY2 = 0;
-                openglControl.ScrollMinX = 0;
-                openglControl.ScrollMinY = 0;
-                openglControl.ScrollMinY2 = 0;
+                var graph = ECGGraphs[I];
+                graph.ScrollGrace = 0;
+                graph.ScrollMaxX = 0;
+                graph.ScrollMaxY = 0;
+                graph.ScrollMaxY2 = 0;
+                graph.ScrollMinX = 0;
+                graph.ScrollMinY = 0;
+                graph.ScrollMinY2 = 0;
 
-                ZedGraph.GraphPane pane = openglControl.GraphPane;
+                ZedGraph.GraphPane pane = graph.GraphPane;
                 ZedGraph.LineItem curve = pane.AddCurve("", new ZedGraph.PointPairList(), Color.Blue, ZedGraph.SymbolType.None);
                 pane.Title.Text = ECGNames[I];
                 pane.YAxis.Title.Text = "mV";
@@ -938,8 +938,8 @@ namespace MECG
             if (USBPollTimer.Enabled == true) 
             { USBPollTimer.Stop();
                 USB.DataReceived += new SerialDataReceivedEventHandler(ADC64_DataReceived);
-            KK = 0;
-            SendStaticValue(KK);
+            StaticValue = 0;
+            SendStaticValue(StaticValue);
         }
         else { USB.DataReceived -= new SerialDataReceivedEventHandler(ADC64_DataReceived); USBPollTimer.Start(); }
         }
@@ -956,19 +956,19 @@ namespace MECG
                     LowByte = USB.ReadByte();
                     HighByte = USB.ReadByte();
                     HighByte = LowByte * 256 + HighByte;
-                    error[I, HighByte] = KK;
-                    RawError[I, KK] = HighByte;
+                    error[I, HighByte] = StaticValue;
+                    RawError[I, StaticValue] = HighByte;
                     Ch[I] = HighByte;
                 }
-                if (KK % 50 == 0)
+                if (StaticValue % 50 == 0)
                 {
-                    MECGMessageBox.AppendText(KK.ToString() + " ");
+                    MECGMessageBox.AppendText(StaticValue.ToString() + " ");
                     for (int I = 0; I < 8; I++) MECGMessageBox.AppendText(Ch[I] + " ");
                     MECGMessageBox.AppendText("\r\n");
                 }
-                KK++;
-                 if (KK < 4096) 
-                    SendStaticValue(KK);
+                StaticValue++;
+                 if (StaticValue < 4096) 
+                    SendStaticValue(StaticValue);
                 else
                 {
                     SaveErrorData_Click(this, null);

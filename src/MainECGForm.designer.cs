@@ -55,7 +55,7 @@ namespace MECG
         private System.Windows.Forms.CheckBox NoiseOnCheck;
         private System.Windows.Forms.NumericUpDown RawDACNumber;
         private System.Windows.Forms.Button StartDACReadButton;
-        private System.Windows.Forms.Panel DebubPanel;
+        private System.Windows.Forms.Panel DebugPanel;
         private System.Windows.Forms.CheckBox checkBox2;
         private System.Windows.Forms.Button SendADC;
         private System.Windows.Forms.Button AUTOCAL;
@@ -140,7 +140,7 @@ namespace MECG
             this.SeqErrorShowClose = new System.Windows.Forms.Button();
             this.label7 = new System.Windows.Forms.Label();
             this.SeqErrorReset = new System.Windows.Forms.Button();
-            this.DebubPanel = new System.Windows.Forms.Panel();
+            this.DebugPanel = new System.Windows.Forms.Panel();
             this.label6 = new System.Windows.Forms.Label();
             this.MECGSerialNoInput = new System.Windows.Forms.TextBox();
             this.StartDACReadButton = new System.Windows.Forms.Button();
@@ -159,7 +159,7 @@ namespace MECG
             ((System.ComponentModel.ISupportInitialize)(this.Amplitude)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.Freq)).BeginInit();
             this.SeqErrorDelayListPanel.SuspendLayout();
-            this.DebubPanel.SuspendLayout();
+            this.DebugPanel.SuspendLayout();
             this.SuspendLayout();
             // 
             // GetECG
@@ -766,21 +766,21 @@ namespace MECG
             this.SeqErrorReset.UseVisualStyleBackColor = true;
             this.SeqErrorReset.Click += new System.EventHandler(this.SeqErrorReset_Click);
             // 
-            // DebubPanel
+            // DebugPanel
             // 
-            this.DebubPanel.Controls.Add(this.label6);
-            this.DebubPanel.Controls.Add(this.MECGSerialNoInput);
-            this.DebubPanel.Controls.Add(this.StartDACReadButton);
-            this.DebubPanel.Controls.Add(this.SendADC);
-            this.DebubPanel.Controls.Add(this.checkBox2);
-            this.DebubPanel.Controls.Add(this.RawDACNumber);
-            this.DebubPanel.Controls.Add(this.DebugButton);
-            this.DebubPanel.Controls.Add(this.MECGMessageBox);
-            this.DebubPanel.Location = new System.Drawing.Point(609, 31);
-            this.DebubPanel.Name = "DebubPanel";
-            this.DebubPanel.Size = new System.Drawing.Size(364, 313);
-            this.DebubPanel.TabIndex = 46;
-            this.DebubPanel.Visible = false;
+            this.DebugPanel.Controls.Add(this.label6);
+            this.DebugPanel.Controls.Add(this.MECGSerialNoInput);
+            this.DebugPanel.Controls.Add(this.StartDACReadButton);
+            this.DebugPanel.Controls.Add(this.SendADC);
+            this.DebugPanel.Controls.Add(this.checkBox2);
+            this.DebugPanel.Controls.Add(this.RawDACNumber);
+            this.DebugPanel.Controls.Add(this.DebugButton);
+            this.DebugPanel.Controls.Add(this.MECGMessageBox);
+            this.DebugPanel.Location = new System.Drawing.Point(609, 31);
+            this.DebugPanel.Name = "DebugPanel";
+            this.DebugPanel.Size = new System.Drawing.Size(364, 313);
+            this.DebugPanel.TabIndex = 46;
+            this.DebugPanel.Visible = false;
             // 
             // label6
             // 
@@ -839,7 +839,7 @@ namespace MECG
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(1016, 741);
-            this.Controls.Add(this.DebubPanel);
+            this.Controls.Add(this.DebugPanel);
             this.Controls.Add(this.SeqErrorDelayListPanel);
             this.Controls.Add(this.SeqErrorLabel);
             this.Controls.Add(this.SeqErrorShowLog);
@@ -869,8 +869,8 @@ namespace MECG
             ((System.ComponentModel.ISupportInitialize)(this.Freq)).EndInit();
             this.SeqErrorDelayListPanel.ResumeLayout(false);
             this.SeqErrorDelayListPanel.PerformLayout();
-            this.DebubPanel.ResumeLayout(false);
-            this.DebubPanel.PerformLayout();
+            this.DebugPanel.ResumeLayout(false);
+            this.DebugPanel.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -204,7 +204,7 @@ public class MainWindowTests
             Multichannel_ECG.Properties.Settings.Default.Reload();
             Assert.False(Multichannel_ECG.Properties.Settings.Default.ChineseVersion);
             Unit.Call(mf, "OnKeyDown", new KeyEventArgs(Keys.D | Keys.Shift | Keys.Control));
-            Assert.True(Unit.Get<Panel>(mf, "DebubPanel").Visible);
+            Assert.True(Unit.Get<Panel>(mf, "DebugPanel").Visible);
             Assert.Equal("0", Unit.Get<TextBox>(mf, "MECGSerialNoInput").Text);
         }
     }

@@ -90,7 +90,7 @@ namespace MECG
             {
                 MLoad.Multiselect = false;
                 MLoad.FileName = "*.hea";
-                if ((Object)sender == LoadECGFile) MLoad.ShowDialog();
+                if (sender == LoadECGFile) MLoad.ShowDialog();
                 else MLoad.FileName = PNetLocal + WaveLocal + hea;
             }
             StreamReader InFile;
@@ -240,7 +240,7 @@ namespace MECG
             for (k = 0; k < 9; k++)
             {
                 FullMax[k] = -100000;
-                FullMin[k] = 100000; ;
+                FullMin[k] = 100000;
                 FullSum[k] = 0;
             }
             for (k = 0; k < WFN; k++)
@@ -259,7 +259,7 @@ namespace MECG
                 if (k % 100000 == 0)
                 {
                     Delete4Char();
-                    LoadMessage.AppendText(Convert.ToString(((100 * k / WFLR).ToString() + "%    ")).Substring(0, 4));
+                    LoadMessage.AppendText(((100 * k / WFLR).ToString() + "%    ").Substring(0, 4));
                 }
                 B = InFile.BaseStream.ReadByte();
                 B2 = InFile.BaseStream.ReadByte();
@@ -271,11 +271,10 @@ namespace MECG
                 }
                 if (WaveFormat == 16)
                     S2 = Read2sCompliment(B + B2 * 256 - B1);
-                double Range = 1;
                 int SPoint = TA[WFC];
                 if (SPoint < 9)
                 {
-                    MF.ECGArray[SPoint, WFSC] = S2 / N[SPoint] / Range;
+                    MF.ECGArray[SPoint, WFSC] = S2 / N[SPoint];
                     FullSum[SPoint] += MF.ECGArray[SPoint, WFSC];
                     if (MF.ECGArray[SPoint, WFSC] > FullMax[SPoint]) FullMax[SPoint] = MF.ECGArray[SPoint, WFSC];
                     if (MF.ECGArray[SPoint, WFSC] < FullMin[SPoint]) FullMin[SPoint] = MF.ECGArray[SPoint, WFSC];
@@ -291,7 +290,7 @@ namespace MECG
                     int SPoint2 = TA[WFC];
                     if (SPoint2 < 9)
                     {
-                        MF.ECGArray[SPoint2, WFSC] = S3 / N[SPoint2] / Range;
+                        MF.ECGArray[SPoint2, WFSC] = S3 / N[SPoint2];
                         FullSum[SPoint2] = FullSum[SPoint2] + MF.ECGArray[SPoint2, WFSC];
                         if (MF.ECGArray[SPoint2, WFSC] > FullMax[SPoint2])
                             FullMax[SPoint2] = MF.ECGArray[SPoint2, WFSC];
@@ -306,13 +305,9 @@ namespace MECG
                     }
                 }
             }
-            double HV;
             if (FullMax[8] == -100000) // lead III read from the file is kept for filling lead II or I below
             for (k = 0; k < WFS; k++)
-            {
-                HV = MF.ECGArray[1, k] - MF.ECGArray[0, k];
-                MF.ECGArray[8, k] = HV;
-            }
+                MF.ECGArray[8, k] = MF.ECGArray[1, k] - MF.ECGArray[0, k];
             InFile.Close();
             Delete4Char();
             AddLine("100%");
@@ -375,17 +370,15 @@ namespace MECG
                     }
                     NNMax = Math.Max(Math.Abs(MF.ECGArray[k, h]), NNMax);
                 }
-            double R = MF.FullRange;
             for (k = 0; k < 8; k++)
             {
-                if (FullMax[k] == 5555) AddLine(" !! " + ECG8Array[k] + " exceeds full range, values limited to +" + R.ToString("0.00") + "mV");
-                if (FullMin[k] == 5555) AddLine(" !! " + ECG8Array[k] + " exceeds full range, values limited to -" + R.ToString("0.00") + "mV");
+                if (FullMax[k] == 5555) AddLine(" !! " + ECG8Array[k] + " exceeds full range, values limited to +" + MF.FullRange.ToString("0.00") + "mV");
+                if (FullMin[k] == 5555) AddLine(" !! " + ECG8Array[k] + " exceeds full range, values limited to -" + MF.FullRange.ToString("0.00") + "mV");
             }
             AddLine();
             AddLine("Maximum absolute value found after level shifting: " + NNMax.ToString("0.000"));
             MF.UpdateRange(NNMax);
-            double RPost = MF.Range;
-            AddLine("USB Module Range set to +/-" + RPost.ToString("0.0"));
+            AddLine("USB Module Range set to +/-" + MF.Range.ToString("0.0"));
 
 
             AddLine();
@@ -431,7 +424,7 @@ namespace MECG
                 {
                     int[] Spaces = new int[L.Length + 2];
                     int LenR = FindSpaces(L, Spaces);
-                    if (LenR > 19) return k = 0;
+                    if (LenR > 19) return 0;
                     for (int q = 0; q < LenR; q++)
                     {
                         String A = L.Substring(Spaces[q] + 1, Spaces[q + 1] - Spaces[q] - 1);
@@ -447,7 +440,7 @@ namespace MECG
                         WData[k, q] = A;
                     }
                     k++;
-                    if (k > 19) return k = 0;
+                    if (k > 19) return 0;
                 }
             }
             return k;
@@ -682,14 +675,13 @@ namespace MECG
 
         void SaveDataForSpyder()
         {
-            int S = 0;
             int T = (int)((MF.ECGSN / MF.ECGSR) / 60);
             byte[] Buffer = new byte[30000];
             for (int m = 0; m < T; m++)
             {
                 for (int k = 0; k < 15000; k++)
                 {
-                    double data = MF.ECGArray[1, (int)((S + k + m * 15000) * (double)MF.ECGSR / 250)] * 100 + 500;
+                    double data = MF.ECGArray[1, (int)((k + m * 15000) * MF.ECGSR / 250)] * 100 + 500;
                     Buffer[k * 2 + 1] = MF.High(data);
                     Buffer[k * 2 + 0] = MF.Low(data);
                 }
@@ -702,7 +694,7 @@ namespace MECG
             if (k % 100000 == 0)
             {
                 Delete4Char();
-                LoadMessage.AppendText(Convert.ToString(((100 * k / 2700000).ToString() + "%    ")).Substring(0, 4));
+                LoadMessage.AppendText(((100 * k / 2700000).ToString() + "%    ").Substring(0, 4));
             }
         }
 

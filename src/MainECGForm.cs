@@ -521,7 +521,7 @@ namespace MECG
             for (int I = 0; I < ECGSN; I++)
             {
                 double TempValue = 0;
-                double CurrentTime = I / (double)ECGSR;
+                double CurrentTime = I / ECGSR;
                 double TempWaveLength = 1 / Freq;
                 double PlotTime = CurrentTime - Math.Truncate(CurrentTime / TempWaveLength) * TempWaveLength;
 
@@ -593,7 +593,6 @@ namespace MECG
                 Data[J++] = sr.ReadLine();
             sr.Close();
 
-            double T = 0.001;
             int X = 1;
 
             if (Convert.ToInt32(SampleRate) == 500) { X = 2; NumberOfLines *= 2; }
@@ -606,7 +605,6 @@ namespace MECG
                 {
                     double tmpValue = Convert.ToDouble(Data[I / X].Substring(J * 6, 6)) / 1000;
                     if (path == "PCTH035.CYC" && J == 3) tmpValue = tmpValue + 0.5;
-                    double c = I * T;
                     for (int K = 0; K < 10; K++)  ECGArray[J, I + K * NumberOfLines] = tmpValue;
                 }
 
@@ -632,7 +630,7 @@ namespace MECG
         {
             PlayTime.Text = "Play Time:          " + SW1.Elapsed.Hours + "h " + SW1.Elapsed.Minutes + "m " + SW1.Elapsed.Seconds + " s";
 
-            TimeSpan ts2 = new TimeSpan(SW2.Elapsed.Ticks);
+            TimeSpan ts2 = SW2.Elapsed;
             TimeSpan ts3 = new TimeSpan(0, 0, SW2Offset);
             TimeSpan ts4 = ts2.Add(ts3);
 
